@@ -293,6 +293,73 @@ namespace 网站监控工具.Dll
     }
 
     /// <summary>
+    /// 添加系统日志
+    /// </summary>
+    /// <param name="type">日志类型</param>
+    /// <param name="content">日志内容</param>
+    /// <param name="level">日志级别</param>
+    public static int ADDSystems_LOG(string type, string content, int level)
+    {
+        // Called from error paths, so it shows no message box; returns 1 on success and 0 on failure.
+        try
+        {
+            OleDbConnection sqllink = new OleDbConnection(Connstr);
+            if (sqllink.State == System.Data.ConnectionState.Closed)
+            {
+                sqllink.Open();
+            }
+            string sqltxt = "insert into JC_LOG(L_Type,L_Content,L_Level,L_Time) values(@L_Type,@L_Content,@L_Level,@L_Time)";
+            OleDbCommand MyCommand = new OleDbCommand(sqltxt, sqllink);
+            MyCommand.Parameters.Add("@L_Type", OleDbType.VarChar);
+            MyCommand.Parameters.Add("@L_Content", OleDbType.VarChar);
+            MyCommand.Parameters.Add("@L_Level", OleDbType.Integer);
+            MyCommand.Parameters.Add("@L_Time", OleDbType.Date);
+            MyCommand.Parameters[0].Value = type;
+            MyCommand.Parameters[1].Value = content;
+            MyCommand.Parameters[2].Value = level;
+            MyCommand.Parameters[3].Value = DateTime.Now;
+            MyCommand.ExecuteNonQuery();
+            sqllink.Close();
+            sqllink.Dispose();
+            return 1;
+        }
+        catch
+        {
+            return 0;
+        }
+    }
+
+    /// <summary>
+    /// 获取网站出错时要发送短信的电话
+    /// </summary>
+    /// <param name="Url">网站地址</param>
+    public static string[] GetSendTel(string Url)
+    {
+        // The numbers are kept in wTel, each ended by ';'; a site without numbers, or an unknown
+        // one, gives an empty array.
+        try
+        {
+            OleDbConnection sqllink = new OleDbConnection(Connstr);
+            if (sqllink.State == System.Data.ConnectionState.Closed)
+            {
+                sqllink.Open();
+            }
+            string sqltxt = "select wTel from WebUrl where wValues=@wValues";
+            OleDbCommand MyCommand = new OleDbCommand(sqltxt, sqllink);
+            MyCommand.Parameters.Add("@wValues", OleDbType.VarChar);
+            MyCommand.Parameters[0].Value = Url;
+            string wTel = Convert.ToString(MyCommand.ExecuteScalar());
+            sqllink.Close();
+            sqllink.Dispose();
+            return ChangYong.GetShuzuStr(wTel);
+        }
+        catch
+        {
+            return new string[0];
+        }
+    }
+
+    /// <summary>
     /// 获取服务器路径
     /// </summary>
     public static string Servermaph()

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Console;
 using System.IO;
 using System.Windows.Forms;
 using System.Net;
