@@ -35,6 +35,8 @@ class DuanXin
 
             //将文本读取流的字符给变量strRet
             strRet = sr.ReadToEnd();
+            //关闭响应，释放连接（未关闭的响应占住连接，第三次请求就会一直等待）
+            wr.Close();
 
         }
         catch

@@ -217,6 +217,25 @@ namespace 网站监控工具.Dll
 
 
         /// <summary>
+        /// 读取网络时间服务器的地址，为空时使用内置的时间服务器
+        /// </summary>
+        /// <returns></returns>
+        public static string RedTimeServer()
+        {
+
+            try
+            {
+                string file = File.ReadAllText(Configmaph);//读文件
+                return Getstr(file, "TimeServer=", "\n");//提取时间服务器地址
+            }
+            catch
+            {
+                MessageBox.Show("未找到Config.ini文件或丢失TimeServer变量", "Error number:029", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return "";
+            }
+        }
+
+        /// <summary>
         ///读取邮件发送的邮件正文
         /// </summary>
         /// <returns></returns>

@@ -55,6 +55,8 @@ namespace 网站监控工具.Dll
                 // Port 13 is the daytime service, which replies with one line of text and then
                 // closes.
                 int iPort = 13;
+                // Config.ini's TimeServer, when set, is asked instead of the table.
+                string strTimeServer = ChangYong.RedTimeServer();
                 string strHostName;
                 ////Using TCP sockets
                 Byte[] ReceiveBytes = new Byte[1024];
@@ -66,7 +68,7 @@ namespace 网站监控工具.Dll
                 {
                     // Column 1 holds the numeric address, so no name lookup is needed before
                     // connecting.
-                    strHostName = strServers[iSequence[index], 1];
+                    strHostName = strTimeServer != "" ? strTimeServer : strServers[iSequence[index], 1];
                     try
                     {
                         //Connect to server
@@ -127,6 +129,12 @@ namespace 网站监控工具.Dll
             try
             {
                 System.Net.NetworkInformation.Ping myPing = new System.Net.NetworkInformation.Ping();
+                // Config.ini's TimeServer, when set, is pinged instead of the three addresses.
+                string strTimeServer = ChangYong.RedTimeServer();
+                if (strTimeServer != "")
+                {
+                    return myPing.Send(strTimeServer, timeout).Status == System.Net.NetworkInformation.IPStatus.Success;
+                }
                 // All three pings are always sent, so the worst-case wait is about three times the
                 // timeout in milliseconds.
                 System.Net.NetworkInformation.PingReply reply = myPing.Send("132.163.4.103", timeout);
