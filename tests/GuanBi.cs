@@ -10,16 +10,22 @@ using Xunit;
 namespace 网站监控工具.Tests
 {
     /// <summary>
-    /// 运行一段代码，期间弹出的窗口（消息框）被定时关闭，返回被关闭窗口的标题
+    /// 运行一段代码，期间弹出的窗口（消息框）被定时关闭，返回被关闭窗口的标题；
+    /// 给了 until 时，等到它为真（最多 30 秒）才关闭
     /// </summary>
     static class GuanBi
     {
-        public static List<string> Run(Action action, int interval = 200)
+        public static List<string> Run(Action action, Func<bool> until = null)
         {
             List<string> titles = new List<string>();
-            Timer timer = new Timer { Interval = interval };
+            Timer timer = new Timer { Interval = 200 };
+            DateTime end = DateTime.Now.AddSeconds(30);
             timer.Tick += (s, e) =>
             {
+                if (until != null && !until() && DateTime.Now < end)
+                {
+                    return;
+                }
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
                     titles.Add(f.Text);

@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Forms;
+using YingJian;
+using 网站监控工具.Dll;
 
 namespace 网站监控工具
 {
@@ -13,6 +15,12 @@ namespace 网站监控工具
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            //试用期：网络时间超过试用截止日期时提示并退出
+            if (GetDateTime.datastandardtime() > Hadik.GetGqDate(Application.StartupPath))
+            {
+                MessageBox.Show("试用期已过！", "温馨提示：", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             Application.Run(new main());
         }
     }
