@@ -29,6 +29,7 @@ namespace 网站监控工具
             Height = 500;
             dataGridView1.Dock = DockStyle.Fill;
             dataGridView1.ReadOnly = true;
+            dataGridView1.AllowUserToAddRows = false;
             Controls.Add(dataGridView1);
             timer1.Interval = 1000;
             timer1.Tick += timer1_Tick;
