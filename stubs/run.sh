@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # 启动 stubs/ 的替身服务器（邮件、短信接口、daytime 时间），运行给定的命令，结束时停止它们。
-# 第一次运行时生成 localhost 的自签名证书；每次用 cert-sync 导入 Mono 的证书库。
+# 第一次运行时生成 localhost 的自签名证书（主题各不相同：Mono 按主题找签发者，同名的旧证书会让验证失败）；
+# 每次用 cert-sync 导入 Mono 的证书库。
 # 邮件与短信的发件箱在 stubs/run/mail 与 stubs/run/sms（STUBS_RUN）。
 # 用法：bash stubs/run.sh 命令 参数…
 here=$(cd "$(dirname "$0")" && pwd)
@@ -8,7 +9,7 @@ run=$here/run
 mkdir -p "$run/mail" "$run/sms"
 rm -f "$run/sms_accounts.json"  # 短信帐号每次从头开始
 if [ ! -f "$run/cert.pem" ]; then
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost -addext subjectAltName=DNS:localhost \
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/O=stubs $(date +%s%N)/CN=localhost" -addext subjectAltName=DNS:localhost \
     -keyout "$run/key.pem" -out "$run/cert.pem" 2>/dev/null || exit 1
 fi
 cert-sync --user "$run/cert.pem" >/dev/null || exit 1
