@@ -20,7 +20,7 @@ namespace 网站监控工具
         private bool[] wstat;//各网站是否开启监控
         private int[] shengyu;//各网站距下次监听的秒数
         private bool[] shibai;//各网站上次监听是否失败
-        private bool jianting;//是否正在监听
+        private volatile bool jianting;//是否正在监听
 
         public main()
         {
