@@ -6,6 +6,7 @@ using Xunit;
 
 // 程序的设置与数据库是只读一次的静态变量：测试逐个运行
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: AssemblyFixture(typeof(网站监控工具.Tests.JiShiQi))]
 
 namespace 网站监控工具.Tests
 {
@@ -43,6 +44,18 @@ namespace 网站监控工具.Tests
                 timer.Dispose();
             }
             return titles;
+        }
+    }
+
+    /// <summary>
+    /// Mono 下，xunit 运行器在测试全部结束后才第一次用 Task.Delay 的计时器；进程这时退出，
+    /// Mono 常会中止（SIGABRT）。测试开始前先用一次
+    /// </summary>
+    public class JiShiQi
+    {
+        public JiShiQi()
+        {
+            System.Threading.Tasks.Task.Delay(1).Wait();
         }
     }
 }
