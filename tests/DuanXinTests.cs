@@ -52,15 +52,15 @@ namespace 网站监控工具.Tests
         [Fact]
         public void SetPassWordNeedsTheOldPassword()
         {
-            Assert.False(DuanXin.SetPassWord("wrong", "sms456"));
+            Assert.False(DuanXin.SetPassWord("wrong", "sms&4+5"));
             try
             {
-                Assert.True(DuanXin.SetPassWord("sms123", "sms456"));
+                Assert.True(DuanXin.SetPassWord("sms123", "sms&4+5"));
                 Assert.Equal(0, DuanXin.GetMessagesNumber());
             }
             finally
             {
-                Assert.True(DuanXin.SetPassWord("sms456", "sms123"));
+                Assert.True(DuanXin.SetPassWord("sms&4+5", "sms123"));
             }
             Assert.True(DuanXin.GetMessagesNumber() > 0);
         }

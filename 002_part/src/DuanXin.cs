@@ -195,7 +195,7 @@ class DuanXin
     {
         string user = Webjkini.GetWebjkTelUser("user");
         string password = JiaMi.MD5Encrypt(oldPass + user);
-        string htmlSource = GetHtmlFromUrl("http://api.sms7.com.cn/pw/?uid=" + user + "&pwd=" + password + "&newpwd=" + newPass);
+        string htmlSource = GetHtmlFromUrl("http://api.sms7.com.cn/pw/?uid=" + user + "&pwd=" + password + "&newpwd=" + JiaMi.UrlEnCode(newPass));
         if (htmlSource == "sms&stat=100&message=修改成功")
             return true;
         else
