@@ -61,14 +61,14 @@ namespace 网站监控工具.Dll
                 ////Using TCP sockets
                 Byte[] ReceiveBytes = new Byte[1024];
                 int iBytes = 0;
-                System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient();
-                // Each failed connection moves on to the next server; if all fail, iBytes stays 0
-                // and the parse below throws, which lands in the outer catch.
+                // Each server is asked with a new client, which is closed when it fails; if all
+                // fail, iBytes stays 0 and the parse below throws, which lands in the outer catch.
                 for (int index = 0; index < 13; index++)
                 {
                     // Column 1 holds the numeric address, so no name lookup is needed before
                     // connecting.
                     strHostName = strTimeServer != "" ? strTimeServer : strServers[iSequence[index], 1];
+                    System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient();
                     try
                     {
                         //Connect to server
@@ -85,6 +85,7 @@ namespace 网站监控工具.Dll
                     }
                     catch (Exception ex)
                     {
+                        client.Close();
                         continue;
                     }
                 }
