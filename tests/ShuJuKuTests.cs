@@ -65,6 +65,9 @@ namespace 网站监控工具.Tests
         {
             Assert.Equal(new[] { 30, 60 }, UserSettings.GetWebUrlwJkTime);
             Assert.Equal(new[] { true, false }, UserSettings.GetWebUrlwstat);
+            ShuJu.TianJia("丙", "http://127.0.0.1:1/c", 90, 1, "");
+            Assert.Equal(new[] { 30, 60, 90 }, UserSettings.GetWebUrlwJkTime);
+            Assert.Equal(new[] { true, false, true }, UserSettings.GetWebUrlwstat);
             Assert.Equal(new[] { "13800000001", "13800000002" }, Access.GetSendTel("http://127.0.0.1:1/a"));
             Assert.Empty(Access.GetSendTel("http://127.0.0.1:1/b"));
             Assert.Empty(Access.GetSendTel("http://127.0.0.1:1/x"));

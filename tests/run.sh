@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # 安装所缺、编译，并在 stubs/ 的替身服务器与 Xvfb 下运行全部测试。每个测试类在自己的进程里运行：
-# 程序的设置、数据库连接与 UserSettings 的表都是每个进程只读一次的静态变量。
+# 程序的数据库连接与错误码表都是每个进程只读一次的静态变量。
 cd "$(dirname "$0")/.." || exit 1
 export LANG=zh_CN.UTF-8
 if [ "${1:-}" != --classes ]; then

@@ -17,6 +17,7 @@ namespace 网站监控工具.Dll
                 try
                 {
                     DataTable TableGetWebUrl = Access.GetWebUrl();   
+                    wJkTime = new int[TableGetWebUrl.Rows.Count];//按当前的网站数
                     for (int i = 0; i < TableGetWebUrl.Rows.Count; i++)
                     {
                         wJkTime[i] = Convert.ToInt32(TableGetWebUrl.Rows[i]["wJkTime"].ToString());
@@ -40,6 +41,7 @@ namespace 网站监控工具.Dll
                 try
                 {
                     DataTable TableGetWebUrl = Access.GetWebUrl();
+                    wstat = new bool[TableGetWebUrl.Rows.Count];//按当前的网站数
                     for (int i = 0; i < TableGetWebUrl.Rows.Count; i++)
                     {
                         if (TableGetWebUrl.Rows[i]["wstat"].ToString() == "1")
