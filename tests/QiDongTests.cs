@@ -84,6 +84,8 @@ namespace 网站监控工具.Tests
             Assert.Equal(Bad + " 页面不存在", log);
             Assert.Contains("您监控的网站" + Bad + "访问出错：页面不存在", Assert.Single(FaJianXiang.DengDai(FaJianXiang.Mail, 1)));
             Assert.Equal(2, FaJianXiang.DengDai(FaJianXiang.Sms, 2).Length);
+            // 未写 http:// 的网址也是访问出错，而不是让监听的线程崩溃
+            Assert.StartsWith("Invalid URI", ChangYong.GetHead("127.0.0.1:18080/ok"));
         }
     }
 }

@@ -23,9 +23,10 @@ namespace 网站监控工具.Tests
         }
 
         [Fact]
-        public void GetstrWithoutEndMarkGivesEmpty()
+        public void GetstrWithoutItsMarksGivesEmpty()
         {
             Assert.Equal("xy", ChangYong.Getstr("A=xy\r\nB=z\r\n", "A=", "\n"));
+            Assert.Equal("", ChangYong.Getstr("A=xy\r\nB=z\r\n", "C=", "\n"));
             Assert.Equal("", ChangYong.Getstr("A=xy", "A=", "\n"));
         }
 

@@ -36,11 +36,10 @@ namespace 网站监控工具.Dll
 
 
             }
-            catch (WebException ewr)
+            catch (Exception ewr)
             {
-                // The caller receives the exception message text, such as a timeout or 404
-                // description, in place of a status name; other exception types are not caught
-                // here.
+                // The caller receives the exception message text, such as a timeout, 404 or
+                // invalid URI description, in place of a status name.
                 return ewr.Message;
             }
         }
@@ -65,7 +64,7 @@ namespace 网站监控工具.Dll
                 for (int ccc = 0; ccc < Email.Length; ccc++)
                 {
                     // Each entry must be a valid address; a malformed one throws FormatException,
-                    // which this catch does not handle.
+                    // which the catch turns into false.
                     macc.To.Add(Email[ccc]);
                 }
                 //邮件内容设定 
@@ -91,7 +90,7 @@ namespace 网站监控工具.Dll
 
 
             }
-            catch (SmtpException emil)
+            catch (Exception emil)
             {
 
                 return false;
@@ -464,8 +463,10 @@ namespace 网站监控工具.Dll
 
             try
             {
-                // When sta is absent, IndexOf returns -1 and bb becomes sta.Length-1, so the
-                // search starts near the beginning of the file.
+                if (str.IndexOf(sta) < 0)
+                {
+                    return "";//没有开始变量
+                }
                 int bb = str.IndexOf(sta) + sta.Length;//获取开始变量
                 int ee = str.IndexOf(end, bb);//获取结束变量的起始位置
                 // Subtracts end.Length as well, so for "\n" this also drops the '\r' of a CRLF
