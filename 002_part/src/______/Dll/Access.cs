@@ -111,6 +111,8 @@ namespace 网站监控工具.Dll
             MyCommand.Parameters[0].Value = wName;
             MyCommand.Parameters[1].Value = wValues;
             MyCommand.ExecuteNonQuery();
+            sqllink.Close();
+            sqllink.Dispose();
             MessageBox.Show("添加网站成功!", "温馨提示：", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return 1;
         }
@@ -142,6 +144,8 @@ namespace 网站监控工具.Dll
             MyCommand.Parameters[1].Value = wValues;
             MyCommand.Parameters[2].Value = wID;
             MyCommand.ExecuteNonQuery();
+            sqllink.Close();
+            sqllink.Dispose();
             MessageBox.Show("修改网站成功!", "温馨提示：", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return 1;
         }
@@ -168,6 +172,8 @@ namespace 网站监控工具.Dll
             string sqltxt = "delete from  WebUrl where wID=" + id;
             OleDbCommand MyCommand = new OleDbCommand(sqltxt, sqllink);
             MyCommand.ExecuteNonQuery();
+            sqllink.Close();
+            sqllink.Dispose();
             MessageBox.Show("删除成功!", "温馨提示：", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return 1;
         }
