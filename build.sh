@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# 安装所缺的包（Mono、Xvfb、zh_CN.UTF-8 区域设置、邮件替身用的 aiosmtpd），然后编译 001_YingJian、002_part 与测试
+# 安装所缺的包（Mono、Xvfb、zh_CN.UTF-8 区域设置、邮件替身用的 aiosmtpd），然后编译 YingJian、网站监控工具与测试
 set -e
 cd "$(dirname "$0")"
 if ! dpkg -s mono-complete xvfb locales python3-aiosmtpd >/dev/null 2>&1; then

@@ -3,4 +3,4 @@
 cd "$(dirname "$0")" && bash build.sh || exit 1
 x=
 [ -n "${DISPLAY:-}" ] || x="xvfb-run -a"
-LANG=zh_CN.UTF-8 bash stubs/run.sh $x mono 002_part/bin/Debug/net48/网站监控工具.exe
+LANG=zh_CN.UTF-8 bash stubs/run.sh $x mono 网站监控工具/bin/Debug/net48/网站监控工具.exe

@@ -13,7 +13,7 @@ if [ ! -f "$run/cert.pem" ]; then
     -keyout "$run/key.pem" -out "$run/cert.pem" 2>/dev/null || exit 1
 fi
 cert-sync --user "$run/cert.pem" >/dev/null || exit 1
-value() { sed -n "s/^$1=\(.*\)\r\$/\1/p" "$here/../002_part/Config.ini"; }
+value() { sed -n "s/^$1=\(.*\)\r\$/\1/p" "$here/../网站监控工具/Config.ini"; }
 smtp_port=$(value EmailPort) sms_port=8013
 /usr/bin/python3 "$here/smtp_server.py" "$smtp_port" "$(value EmailUser)" "$(value EmailPassword)" "$run/cert.pem" "$run/key.pem" "$run/mail" &
 pids=$!
