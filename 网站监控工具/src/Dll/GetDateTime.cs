@@ -63,7 +63,7 @@ namespace 网站监控工具.Dll
                 int iBytes = 0;
                 // Each server is asked with a new client, which is closed when it fails; if all
                 // fail, iBytes stays 0 and the parse below throws, which lands in the outer catch.
-                for (int index = 0; index < 13; index++)
+                for (int index = 0; index < iSequence.Length; index++)
                 {
                     // Column 1 holds the numeric address, so no name lookup is needed before
                     // connecting.
@@ -83,15 +83,13 @@ namespace 网站监控工具.Dll
                         // parsed.
                         break;
                     }
-                    catch (Exception ex)
+                    catch
                     {
                         client.Close();
-                        continue;
                     }
                 }
                 char[] charSeparators = new char[] { ' ' };
                 DateTime GetDateTime;
-                GetDateTime = new DateTime();
                 //Returned string
                 string ReceiveServerData = System.Text.Encoding.ASCII.GetString(ReceiveBytes, 0, iBytes);
                 //Breaks string down into parts: flag, date, time, ...
@@ -109,7 +107,6 @@ namespace 网站监控工具.Dll
                 // Any failure, whether no server answered or the reply could not be parsed, shows
                 // an error box and returns the local clock.
                 System.Windows.Forms.MessageBox.Show("获取时间错误", "Erreo number027", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                main m = new main();
                 // The caller cannot tell a server time from this local fallback by the return
                 // value alone.
                 return DateTime.Now;
