@@ -61,11 +61,11 @@ namespace 网站监控工具.Dll
             {
                 MailMessage macc = new MailMessage();
                 //邮件接受者 
-                for (int ccc = 0; ccc < Email.Length; ccc++)
+                for (int i = 0; i < Email.Length; i++)
                 {
                     // Each entry must be a valid address; a malformed one throws FormatException,
                     // which the catch turns into false.
-                    macc.To.Add(Email[ccc]);
+                    macc.To.Add(Email[i]);
                 }
                 //邮件内容设定 
                 macc.From = new MailAddress(RedServerEmail(1), names, System.Text.Encoding.UTF8);
@@ -84,13 +84,12 @@ namespace 网站监控工具.Dll
                 //服务器smtp邮箱网址 
                 smtp.Host = RedServerEmail(4);
                 smtp.EnableSsl = true;
-                object userToken = macc;
-                smtp.SendAsync(macc, userToken);
+                smtp.SendAsync(macc, macc);
                 return true;
 
 
             }
-            catch (Exception emil)
+            catch
             {
 
                 return false;
@@ -384,8 +383,7 @@ namespace 网站监控工具.Dll
             string[] first = str.Split(';');//要用char数组括起来  
             // For "a;b;" the split gives {"a","b",""}, so the result is {"a","b"}. An empty string
             // gives an empty array.
-            string[] second = new string[str.Split(';').Length - 1];//要用char数组括起来  
-            first = str.Split(';');
+            string[] second = new string[first.Length - 1];
             for (int i = 0; i < first.Length - 1; i++)
             {
                 second[i] = first[i];
@@ -474,8 +472,7 @@ namespace 网站监控工具.Dll
                 int cnc = ee - bb - end.Length;//变量的长度
                 // A negative or out-of-range length, such as when no end marker follows, throws
                 // and returns an empty string.
-                string Mdbsource = str.Substring(bb, cnc);//截取变量
-                return Mdbsource;
+                return str.Substring(bb, cnc);//截取变量
             }
             catch
             {
