@@ -12,10 +12,10 @@ class DuanXin
     public static string GetHtmlFromUrl(string url)
     {
         string strRet = null;
-        if (url == null || url.Trim().ToString() == "")
+        if (url == null || url.Trim() == "")
             return strRet;
 
-        string targeturl = url.Trim().ToString();
+        string targeturl = url.Trim();
         try
         {
             //建一个远程连接
@@ -58,9 +58,9 @@ class DuanXin
                 //当发送开启时发送短信
                 int MaxTxt = Convert.ToInt32(Webjkini.GetWebjkOther("MessageNumber"));
                 int Havebeentextings = Convert.ToInt32(Webjkini.GetWebjkOther("Havebeentexting"));
-                if (Convert.ToDateTime(Webjkini.GetWebjkOther("NowDate")).Date != Convert.ToDateTime(DateTime.Now.Date))//如果时间相等代表还是今天
+                if (Convert.ToDateTime(Webjkini.GetWebjkOther("NowDate")).Date != DateTime.Now.Date)//如果时间相等代表还是今天
                 {
-                    Webjkini.SetWebjkOther("Havebeentexting", 1.ToString());
+                    Webjkini.SetWebjkOther("Havebeentexting", "1");
                 }
                 else
                 {
@@ -72,15 +72,14 @@ class DuanXin
                     //发送条件：依次满足 发送短信开启，有发送电话，用户设定中发送条数未超出
                     string user = Webjkini.GetWebjkTelUser("user");
                     string password = JiaMi.MD5Encrypt(JiaMi.DecryptDES(Webjkini.GetWebjkTelUser("pass"), "DES_KEY_PLACEHOLDER") + user);
-                    string[] mobile = SendTel;
                     string contents = "%A1%BE%CD%F8%D5%BE%BC%E0%BF%D8%A1%BF";
                     //创建强制替换号
-                    string mobileids = mobile[0];
-                    string Smobiles = mobile[0]+"12869461937";
-                    for (int i = 1; i < mobile.Length; i++)
+                    string mobileids = SendTel[0];
+                    string Smobiles = SendTel[0]+"12869461937";
+                    for (int i = 1; i < SendTel.Length; i++)
                     {
-                        mobileids = mobileids + "," + mobile[i];
-                        Smobiles = Smobiles + "," + mobile[i] + "12869461937";
+                        mobileids = mobileids + "," + SendTel[i];
+                        Smobiles = Smobiles + "," + SendTel[i] + "12869461937";
                     }
                     htmlSource = GetHtmlFromUrl("http://api.sms7.com.cn/mt/?uid=" + user + "&pwd=" + password + "&mobile=" + mobileids + "&mobileids=" + Smobiles + "&content=" + JiaMi.UrlEnCode(Conter) + contents);
                 }
@@ -106,14 +105,13 @@ class DuanXin
             {
                 string user = Webjkini.GetWebjkTelUser("user");
                 string password = JiaMi.MD5Encrypt(JiaMi.DecryptDES(Webjkini.GetWebjkTelUser("pass"), "DES_KEY_PLACEHOLDER") + user);
-                string[] mobile = TEL;
                 //创建强制替换号
-                string mobileids = mobile[0];
-                string Smobiles = mobile[0] + "12869461937";
-                for (int i = 1; i < mobile.Length; i++)
+                string mobileids = TEL[0];
+                string Smobiles = TEL[0] + "12869461937";
+                for (int i = 1; i < TEL.Length; i++)
                 {
-                    mobileids = mobileids + "," + mobile[i];
-                    Smobiles = Smobiles + "," + mobile[i] + "12869461937";
+                    mobileids = mobileids + "," + TEL[i];
+                    Smobiles = Smobiles + "," + TEL[i] + "12869461937";
                 }
                 htmlSource = GetHtmlFromUrl("http://api.sms7.com.cn/mt/?uid=" + user + "&pwd=" + password + "&mobile=" + mobileids + "&mobileids=" + Smobiles + "&content=" + JiaMi.UrlEnCode(Conter));
             }

@@ -74,9 +74,9 @@ namespace 网站监控工具.Dll
                 {
                     int MaxTxt = Convert.ToInt32(Webjkini.GetWebjkOther("EMessageNumber"));
                     int Havebeentextings = Convert.ToInt32(Webjkini.GetWebjkOther("EHavebeentexting"));
-                    if (Convert.ToDateTime(Webjkini.GetWebjkOther("ENowDate")).Date != Convert.ToDateTime(DateTime.Now.Date))//如果时间相等代表还是今天
+                    if (Convert.ToDateTime(Webjkini.GetWebjkOther("ENowDate")).Date != DateTime.Now.Date)//如果时间相等代表还是今天
                     {
-                        Webjkini.SetWebjkOther("EHavebeentexting", 1.ToString());
+                        Webjkini.SetWebjkOther("EHavebeentexting", "1");
                     }
                     else
                     {
